@@ -78,9 +78,8 @@ namespace KKNA
 
         private void timerProgress_Tick(object sender, EventArgs e)
         {
-            // Checked before incrementing because the bar's Maximum is 100, and a larger Value
-            // throws.
-            if (progressBarKknA.Value == 100)
+            // Checked before incrementing because a Value above the bar's Maximum throws.
+            if (progressBarKknA.Value == progressBarKknA.Maximum)
             {
                 webBrowserKknA.Refresh();
                 // Set to 1, not 0: the reload tick counts as the first step, keeping reloads 100
